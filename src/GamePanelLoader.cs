@@ -1015,10 +1015,7 @@ public partial class GamePanelLoader : MonoBehaviour
                 for (var i = 0; i < list.Count; i++)
                 {
                     var p1 = list[i];
-                    // Removing p1 from the list shortens it while i still moves forward, so some
-                    // tiles are never tried as the first of a pair.
-                    list.Remove(p1);
-                    foreach (var p2 in list)
+                    foreach (var p2 in list.Skip(i + 1))
                     {
                         _grid[p1].Open = true;
                         _grid[p2].Open = true;

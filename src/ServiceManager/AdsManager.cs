@@ -73,12 +73,12 @@ namespace ServiceManager
         {
             if (pauseStatus) // when user out app
             {
-                lastOnApplicationPause = Util.GetCurrentSecondTime();
+                lastOnApplicationPause = AdsUtil.GetCurrentSecondTime();
             }
             else
             {
                 var minimumTime = (int)BaseSettings.BackroundMinimumTime.Value;
-                var spentTime = Util.GetCurrentSecondTime() - lastOnApplicationPause;
+                var spentTime = AdsUtil.GetCurrentSecondTime() - lastOnApplicationPause;
                 if (minimumTime > 0 && spentTime > minimumTime)
                 {
                     Debug.Log("OnBackround counted");

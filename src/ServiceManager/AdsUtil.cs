@@ -2,7 +2,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DataManager;
+using UnityEngine;
 
 namespace ServiceManager
 {

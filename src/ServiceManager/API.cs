@@ -1,0 +1,6 @@
+namespace ServiceManager
+{
+    public class API
+    {
+    }
+}

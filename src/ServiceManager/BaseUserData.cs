@@ -1,0 +1,7 @@
+namespace ServiceManager
+{
+    public class BaseUserData
+    {
+        public static DataField LocalIP = new DataField("local_ip", string.Empty);
+    }
+}
