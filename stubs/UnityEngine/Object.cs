@@ -65,7 +65,7 @@ namespace UnityEngine {
 		public T AddComponent<T>() where T : Component, new() {
 			var c = new T();
 			Attach(c);
-			if (Host.InScene(this) && activeInHierarchy) Host.Awaken(this);
+			Host.Awaken(this);
 			return c;
 		}
 
