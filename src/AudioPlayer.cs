@@ -104,10 +104,10 @@ public class AudioPlayer : MonoBehaviour {
 	/// Plaies the backward.
 	/// </summary>
 	public void PlayBackward() {
-		// Negative pitch plays in reverse, so playback starts at the clip's end. This path skips
-		// the on/off and volume checks in Play.
+		// Negative pitch plays in reverse, so playback starts at the clip's last sample (a seek to
+		// its length is out of range). This path skips the on/off and volume checks in Play.
 		GetComponent<AudioSource>().pitch	= -1f;
-		GetComponent<AudioSource>().time	= GetComponent<AudioSource>().clip.length;
+		GetComponent<AudioSource>().timeSamples	= GetComponent<AudioSource>().clip.samples - 1;
 		GetComponent<AudioSource>().Play();
 		StartCoroutine(IEPlay());
 	}

@@ -43,7 +43,7 @@ public class ControlCenter : MonoBehaviour
         _lastState = _currentState;
         // ChangeState must have been called first; with an empty history this index throws.
         _currentState = _previousStates [_previousStates.Count-1];
-        _previousStates.Remove (_previousStates [_previousStates.Count-1]);
+        _previousStates.RemoveAt (_previousStates.Count-1);
     }
     bool _isSMReloaded;
     public void ReloadState()

@@ -122,9 +122,9 @@ public class OverlayManager : MonoBehaviour {
 			"onupdatetarget", gameObject
 			));
 		
-		// Waits until UpdateBlackMask reports exactly the target value, which the tween's final
-		// update is expected to deliver.
-		while(blackMaskAlpha != _value) {
+		// Waits until UpdateBlackMask reports a value within 0.01 of the target, since an eased
+		// tween's final update need not deliver it exactly.
+		while(Mathf.Abs(blackMaskAlpha - _value) > 0.01f) {
 			yield return null;
 		}
 	}

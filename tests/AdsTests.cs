@@ -76,9 +76,11 @@ public class AdsTests : Game {
 	[Fact]
 	public void ComingBackAfterTheMinimumTimeShowsTheStartAd() {
 		Load();
+		Host.Pause(false);
 		Host.Run(1);
 		Host.Pause(true);
 		Host.Pause(false);
+		Assert.DoesNotContain("OnBackround counted", Log.ToString());
 		Assert.Contains("OnBackround count canceled", Log.ToString());
 		BaseSettings.BackroundMinimumTime.Value = 1;
 		Log.GetStringBuilder().Clear();
@@ -87,6 +89,10 @@ public class AdsTests : Game {
 		Host.Pause(false);
 		Assert.Contains("OnBackround counted", Log.ToString());
 		Assert.Contains("showed an interstitial", Log.ToString());
+		Object.Destroy(IAdsManager.Instance);
+		Host.Frame();
+		Host.Pause(false);
+		Assert.DoesNotContain("Exception", Log.ToString());
 	}
 
 	[Fact]

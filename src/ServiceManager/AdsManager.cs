@@ -64,8 +64,9 @@ namespace ServiceManager
 
 
         /// <summary>
-        /// Records the time on pause. On resume it shows the start ad only if the break lasted
-        /// longer than BackroundMinimumTime, and a value of 0 or less turns this off. Example:
+        /// Records the time on pause. On resume after a pause it shows the start ad only if the break
+        /// lasted longer than BackroundMinimumTime and an IAdsManager is there, and a value of 0 or
+        /// less turns this off. Example:
         /// paused at 1000, resumed at 1130 with a minimum of 120 gives 130 &gt; 120, so the ad
         /// shows.
         /// </summary>
@@ -79,7 +80,7 @@ namespace ServiceManager
             {
                 var minimumTime = (int)BaseSettings.BackroundMinimumTime.Value;
                 var spentTime = AdsUtil.GetCurrentSecondTime() - lastOnApplicationPause;
-                if (minimumTime > 0 && spentTime > minimumTime)
+                if (minimumTime > 0 && lastOnApplicationPause > 0 && spentTime > minimumTime && IAdsManager.Instance != null)
                 {
                     Debug.Log("OnBackround counted");
                     IAdsManager.Instance.ShowOnStart();

@@ -44,6 +44,7 @@ namespace UnityEngine {
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 		public static float Min(float a, float b) { return Math.Min(a, b); }
 		public static int Max(int a, int b) { return Math.Max(a, b); }
+		public static float Abs(float f) { return Math.Abs(f); }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Math.Clamp(t, 0f, 1f); }
 	}
 
@@ -116,6 +117,8 @@ namespace UnityEngine {
 
 	public class AudioClip : Object {
 		public readonly float length;
+		public readonly int frequency = 44100;
+		public int samples { get { return (int)(length * frequency); } }
 		public AudioClip(string name, float length) { this.name = name; this.length = length; }
 	}
 
@@ -139,8 +142,13 @@ namespace UnityEngine {
 				var t = position + Elapsed;
 				return loop ? (t % clip.length + clip.length) % clip.length : Math.Clamp(t, 0, clip.length);
 			}
-			set { position = value; startTime = Time.time; }
+			set {
+				if (clip != null && value >= clip.length) { Debug.Log("AudioSource: seek to " + value + " s is out of range"); return; }
+				position = value; startTime = Time.time;
+			}
 		}
+
+		public int timeSamples { set { time = (float)value / clip.frequency; } }
 
 		public bool isPlaying {
 			get { return playing && (loop || (pitch < 0 ? position + Elapsed > 0 : position + Elapsed < clip.length)); }
